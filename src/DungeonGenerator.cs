@@ -113,7 +113,7 @@ public class DungeonGenerator : MonoBehaviour
 
     /// <summary>
     /// Clears door flags whose neighbouring cell is empty, so every remaining flag points to a
-    /// generated room.
+    /// generated room, then shows each room's door objects to match its flags.
     /// </summary>
     void CloseUnconnectedDoors()
     {
@@ -132,6 +132,8 @@ public class DungeonGenerator : MonoBehaviour
 
             if (room.hasRightDoor && !IsRoomAtPosition(room.position + GetOffset(Direction.Right)))
                 room.hasRightDoor = false;
+
+            room.SetupDoors(room.hasTopDoor, room.hasBottomDoor, room.hasLeftDoor, room.hasRightDoor);
         }
     }
 

@@ -34,6 +34,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_PhysicalPoints() - cost;
             BGamesWebAux.SetWEB_physicalpoints(updatedPoints);
             physical.text = "Physical = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(1, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -60,6 +61,7 @@ public class PointShopMenu : MonoBehaviour
 
             BGamesWebAux.SetWEB_Cognitivepoints(updatedPoints);
             cognitive.text = "Cognitive = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(3, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -89,6 +91,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_LinguisticPoints() - cost;
             BGamesWebAux.SetWEB_Linguisticpoints(updatedPoints);
             linguistic.text = "Linguistic = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(4, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -115,6 +118,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_SocialPoints() - cost;
             BGamesWebAux.SetWEB_socialpoints(updatedPoints);
             social.text = "Social = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(0, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -142,6 +146,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_AffectivePoints() - cost;
             BGamesWebAux.SetWEB_Affectivepoints(updatedPoints);
             affective.text = "Affective = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(2, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -168,6 +173,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_PhysicalPoints() - cost;
             BGamesWebAux.SetWEB_physicalpoints(updatedPoints);
             physical.text = "Physical = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(1, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -195,6 +201,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_AffectivePoints() - cost;
             BGamesWebAux.SetWEB_Affectivepoints(updatedPoints);
             affective.text = "Affective = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(2, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -222,6 +229,7 @@ public class PointShopMenu : MonoBehaviour
 
             BGamesWebAux.SetWEB_physicalpoints(updatedPoints);
             physical.text = "Physical = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(1, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }
@@ -248,6 +256,7 @@ public class PointShopMenu : MonoBehaviour
             int updatedPoints = BGamesWebAux.GetWEB_LinguisticPoints() - cost;
             BGamesWebAux.SetWEB_Linguisticpoints(updatedPoints);
             linguistic.text = "Linguistic = " + updatedPoints.ToString();
+            loadBGInfo.PostPoints(4, cost);
         } else {
             status.text = "Not enough points to buy this upgrade";
         }

@@ -82,6 +82,8 @@ public class UpgradesMenu : MonoBehaviour
         // The upgrades read here live on the character's prefab object, so the menu edits that
         // object's component directly.
         playerUpgrades = player.GetComponent<PlayerUpgrades>();
+        // Points earned in runs are saved under the character's name; the menu reads them back.
+        playerUpgrades.skillPoints = PlayerPrefs.GetInt(playerUpgrades.playerController.name + "_SkillPoints", playerUpgrades.skillPoints);
         UpdateStatsText();
         UpdateBonusTexts(); // Update the bonus texts
         // Listeners must be cleared before adding, otherwise each switch would stack another

@@ -82,6 +82,8 @@ public class WeaponUpgradesMenu : MonoBehaviour
         // The upgrades read here live on the weapon's prefab object, so the menu edits that
         // object's component directly.
         weaponUpgrades = weapon.GetComponent<WeaponUpgrades>();
+        // Points earned in runs are saved under the weapon's name; the menu reads them back.
+        weaponUpgrades.skillPoints = PlayerPrefs.GetInt(weaponUpgrades.playerWeapon.name + "_SkillPoints", weaponUpgrades.skillPoints);
         UpdateStatsText();
         UpdateBonusTexts(); // Update the bonus texts
         // Clearing before adding keeps exactly one handler per button; without it clicks would
