@@ -243,6 +243,7 @@ public static class LevelScene
             ("newSpawnerTypes2", new[] { SpawnerType.Spin, SpawnerType.Spin }), ("newBullets2", new[] { bullet, bullet }),
             ("spawnersAttack3", new[] { spawners[1], spawners[3] }), ("newAngles3", new[] { 90f, 270f }), ("newRates3", new[] { 0.25f, 0.25f }),
             ("newSpawnerTypes3", new[] { SpawnerType.Straight, SpawnerType.Straight }), ("newBullets3", new[] { fast, fast }));
+        Set(pattern, ("durationOfAttack1", 3f), ("durationOfAttack2", 3f), ("durationOfAttack3", 3f), ("timeBetweenAttacks", 1f));
         if (level > 1) Set(pattern, ("circularMoveRadius", 2f), ("squareMoveSize", 0.5f));
     }
 }

@@ -16,5 +16,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null && Commands.Run(line))
         {
         }
+        // As the engine does on a normal quit.
+        UnityEngine.PlayerPrefs.Save();
     }
 }

@@ -84,7 +84,7 @@ namespace UnityEngine
 
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        internal bool IsLive => !destroyed && !transform.root.gameObject.prefab;
+        internal bool IsLive => !destroyed && (transform.parent == null ? !prefab : transform.parent.gameObject.IsLive);
 
         public void SetActive(bool value)
         {

@@ -54,6 +54,15 @@ public sealed class Session : IDisposable
         foreach (string line in lines) Commands.Run(line);
     }
 
+    /// <summary>Runs frames until the condition holds, for at most that many seconds.</summary>
+    public void Until(Func<bool> condition, float seconds = 3f)
+    {
+        for (float waited = 0f; !condition() && waited < seconds; waited += 0.1f) Engine.Run(0.1f);
+    }
+
+    /// <summary>Runs frames until the screen shows the text.</summary>
+    public void UntilShown(string text, float seconds = 3f) => Until(() => Screen.Contains(text), seconds);
+
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     /// <summary>Moves the pointer onto a point of the world, through the main camera.</summary>
