@@ -92,9 +92,6 @@ public class DungeonGenerator : MonoBehaviour
             }
         }
 
-        // Cerrar puertas no conectadas
-        CloseUnconnectedDoors();
-
         // Generar la última habitación
         if (lastProcessedRoom != null)
         {
@@ -109,6 +106,9 @@ public class DungeonGenerator : MonoBehaviour
                 GenerateFinalRoom(finalPosition, OppositeDirection(connectingDirection));
             }
         }
+
+        // Cerrar puertas no conectadas
+        CloseUnconnectedDoors();
     }
 
     /// <summary>
@@ -138,7 +138,8 @@ public class DungeonGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// The final room is not added to the rooms dictionary.
+    /// The final room joins the rooms dictionary, so closing the unconnected doors keeps the door
+    /// that leads to it.
     /// </summary>
     void GenerateFinalRoom(Vector2 position, Direction connectingDirection)
     {
@@ -163,6 +164,9 @@ public class DungeonGenerator : MonoBehaviour
         if (finalRoomPrefab != null)
         {
             GameObject finalRoomObj = Instantiate(finalRoomPrefab, position, Quaternion.identity);
+            Room finalRoom = finalRoomObj.GetComponent<Room>();
+            finalRoom.position = position;
+            rooms.Add(position, finalRoom);
         }
     }
 

@@ -36,6 +36,12 @@ namespace UnityEngine.Networking
 
         private static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
+        static UnityWebRequest()
+        {
+            // Each request has a connection of its own, so a restarted server is reached afresh.
+            client.DefaultRequestHeaders.ConnectionClose = true;
+        }
+
         private readonly string url;
         private readonly WWWForm form;
 

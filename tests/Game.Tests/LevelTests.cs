@@ -1,0 +1,378 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs 9 to 18, 20 and 21, in level 1: the start room "2" at x -36, "3" with a slime and a turret
+/// at -24, "4" with the shop at -12 and the boss room "1" at the origin.
+/// </summary>
+public class LevelTests
+{
+    private static Session Run(params string[] menu)
+    {
+        Session game = new Session();
+        game.Type(menu);
+        game.Type("scene 1", "wait 0.1");
+        return game;
+    }
+
+    private static GameObject Player => GameObject.FindWithTag("Player");
+
+    private static void Walk(Session game, string key, float seconds) => game.Type("hold " + key, $"wait {seconds}", "release " + key);
+
+    /// <summary>Aims at the enemy and shoots until it falls.</summary>
+    private static void Shoot(Session game, string enemy, float seconds = 8f)
+    {
+        game.Type("hold Mouse0");
+        for (float t = 0f; GameObject.Find(enemy) != null && t < seconds; t += 0.1f)
+        {
+            game.Aim(GameObject.Find(enemy).transform.position);
+            game.Type("wait 0.1");
+        }
+        game.Type("release Mouse0");
+    }
+
+    [Fact]
+    public void StartsTheChosenCharacterWithTheChosenWeaponAndTheHud()
+    {
+        using Session game = Run("click UpgradesButton", "click NextCharacterButton", "click CharacterBackButton",
+            "click WeaponsButton", "click NextWeaponButton", "click WeaponBackButton");
+        Assert.Equal("Rogue", Player.GetComponent<PlayerController>().name);
+        Assert.Equal("Shotgun", Player.GetComponentInChildren<PlayerWeapon1>().name);
+        Assert.Equal(new Vector3(-36f, 0f, 0f), Player.transform.position);
+        foreach (string shown in new[] { "[CoinText] 0", "[BombText] 3", "[HealthText] 80 / 80", "[DefenseText] 30 / 30" })
+        {
+            Assert.Contains(shown, game.Screen);
+        }
+        Assert.Equal("Rogue", Session.Find<Image>("PlayerImage").sprite.name);
+        Assert.Equal(GameObject.Find("Rooms").transform, Player.GetComponent<ChangeRooms>().Rooms);
+        Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
+    }
+
+    [Fact]
+    public void MovesDashesAndDropsBombsThatClearEnemyBullets()
+    {
+        using Session game = Run();
+        Walk(game, "W", 0.5f);
+        Assert.InRange(Player.transform.position.y, 2.5f, 4.5f);
+
+        game.Type("hold S", "key LeftShift");
+        Assert.Equal(LayerMask.NameToLayer("PlayerInvulnerable"), Player.layer);
+        game.Type("wait 0.5", "release S", "key LeftShift");
+        Assert.Equal(LayerMask.NameToLayer("Player"), Player.layer);
+        Assert.InRange(Player.transform.position.y, -2f, 0f);
+
+        GameObject prefab = Session.Find<BossBulletSpawner>("Spawner0").GetBullet();
+        BossBullet near = Object.Instantiate(prefab, Player.transform.position + new Vector3(2f, 0f), Quaternion.identity).GetComponent<BossBullet>();
+        BossBullet far = Object.Instantiate(prefab, Player.transform.position + new Vector3(0f, 5f), Quaternion.identity).GetComponent<BossBullet>();
+        near.speed = far.speed = 0f;
+        near.bulletLife = far.bulletLife = 10f;
+        game.Type("key E", "wait 2.1");
+        Assert.Contains("[BombText] 2", game.Screen);
+        Assert.True(near == null);
+        Assert.False(far == null);
+    }
+
+    [Fact]
+    public void AimsAtThePointerAndShootsAtItsFireRate()
+    {
+        using Session game = Run();
+        Walk(game, "D", 1.1f);
+        EnemyHealth turret = Session.Find<EnemyHealth>("Turret");
+        game.Aim(turret.transform.position);
+        game.Type("hold Mouse0", "wait 1", "release Mouse0", "wait 0.5");
+        PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
+        Vector3 toTurret = (turret.transform.position - weapon.transform.position).normalized;
+        Assert.InRange(Vector3.Dot(weapon.transform.right, toTurret), 0.99f, 1.01f);
+        // Four shots a second at 20 each, and the first shot at once.
+        Assert.InRange(turret.currentHealth, -20f, 0f);
+    }
+
+    [Fact]
+    public void EnemiesChaseAndShootAndDefenseTakesTheHitsFirst()
+    {
+        using Session game = Run();
+        Walk(game, "D", 1.1f);
+        float slimeX = GameObject.Find("Slime").transform.position.x;
+        PlayerHealth health = Player.GetComponent<PlayerHealth>();
+        game.Until(() => health.currentDefense < 50, 6f);
+        Assert.True(GameObject.Find("Slime").transform.position.x < slimeX - 2f);
+        Assert.True(health.currentDefense < 50);
+        Assert.Equal(100, health.currentHealth);
+    }
+
+    [Fact]
+    public void DefenseAbsorbsDamageBeforeHealth()
+    {
+        using Session game = Run();
+        PlayerHealth health = Player.GetComponent<PlayerHealth>();
+        health.TakeDamage(20);
+        Assert.Equal((100, 30), (health.currentHealth, health.currentDefense));
+        health.TakeDamage(50);
+        Assert.Equal((80, 0), (health.currentHealth, health.currentDefense));
+        health.TakeDamage(10);
+        Assert.Equal((70, 0), (health.currentHealth, health.currentDefense));
+        health.Heal(50);
+        health.GainDefense(80);
+        Assert.Equal((100, 50), (health.currentHealth, health.currentDefense));
+    }
+
+    [Fact]
+    public void DoorsCloseWhileEnemiesLiveAndStayOpenOnceCleared()
+    {
+        using Session game = Run();
+        Walk(game, "D", 1.1f);
+        Assert.Contains("Room 3: doors closed", game.Screen);
+        Transform doors = GameObject.Find("3").transform.Find("Doors");
+        Assert.True(doors.Find("DoorLeft").gameObject.activeSelf);
+
+        Shoot(game, "Slime");
+        Shoot(game, "Turret");
+        Assert.Contains("Room 3: doors open", game.Screen);
+        Assert.False(doors.Find("DoorLeft").gameObject.activeSelf);
+        Assert.True(PlayerController.CurrentRoom.Cleared);
+        Assert.Equal(2, GameObject.Find("3").transform.Cast<Transform>().Count(child => child.GetComponent<FloatingEffect>() != null));
+
+        Walk(game, "A", 1.2f);
+        Walk(game, "D", 1.2f);
+        Assert.Equal(3, PlayerController.CurrentRoom.RoomNumber);
+        Assert.False(doors.Find("DoorLeft").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PicksUpHealShieldAndPowerupsWithTheirMessage()
+    {
+        using Session game = Run();
+        PlayerHealth health = Player.GetComponent<PlayerHealth>();
+        Walk(game, "A", 0.29f);
+        Walk(game, "W", 0.29f);
+        Assert.NotNull(GameObject.Find("Heal"));
+
+        health.TakeDamage(60);
+        Walk(game, "S", 0.57f);
+        Assert.Null(GameObject.Find("Shield"));
+        Walk(game, "W", 0.57f);
+        Assert.Null(GameObject.Find("Heal"));
+        Assert.Equal((100, 20), (health.currentHealth, health.currentDefense));
+
+        Walk(game, "D", 0.57f);
+        Assert.Null(GameObject.Find("SpeedPowerup"));
+        Assert.Equal(10.5f, Player.GetComponent<PlayerController>().speed, 3);
+        Assert.Equal("Speed", Player.GetComponent<Inventory>().collectedItems.Single().name);
+        Assert.Contains("[ItemNameText] Speed", game.Screen);
+        Assert.Contains("[ItemDescriptionText] You move faster", game.Screen);
+        game.Type("wait 2.1");
+        Assert.Null(GameObject.Find("ItemPanel"));
+    }
+
+    [Fact]
+    public void TheChestOpensOnceAndDropsItsLootInARow()
+    {
+        using Session game = Run();
+        Walk(game, "D", 4f);
+        Walk(game, "S", 0.29f);
+        Transform store = GameObject.Find("4").transform;
+        Transform[] dropped = store.Cast<Transform>().Where(child => child.name.EndsWith("(Clone)")).ToArray();
+        Assert.Equal(3, dropped.Length);
+        Assert.Equal(new[] { -8.5f, -8f, -7.5f }, dropped.Select(item => item.position.x).OrderBy(x => x));
+        Assert.False(Session.Find<Collider2D>("LootChest").enabled);
+
+        Walk(game, "W", 0.3f);
+        Walk(game, "S", 0.3f);
+        Assert.Equal(3, store.Cast<Transform>().Count(child => child.name.EndsWith("(Clone)")));
+    }
+
+    [Fact]
+    public void LootRollsKeepTheirChancesAndTheChestItsLimit()
+    {
+        using Session game = Run();
+        Transform start = GameObject.Find("2").transform;
+        int items = start.childCount;
+        LootBag bag = Session.Find<LootBag>("LootChest");
+        Loot never = new Loot("Never", "", 0) { lootPrefab = bag.lootList[0].lootPrefab };
+        Loot always = new Loot("Always", "", 100) { lootPrefab = bag.lootList[1].lootPrefab };
+
+        bag.lootList = new System.Collections.Generic.List<Loot> { never };
+        bag.InstantiateLoot(Vector3.zero);
+        bag.InstantiateMultipleLoot(Vector3.zero);
+        Assert.Equal(items, start.childCount);
+        Assert.Contains("No loot dropped", game.Screen);
+
+        bag.lootList = new System.Collections.Generic.List<Loot> { never, always };
+        bag.InstantiateLoot(new Vector3(-40f, 3f));
+        Assert.Equal(always.lootPrefab.name + "(Clone)", start.GetChild(items).name);
+
+        bag.lootList = new System.Collections.Generic.List<Loot> { always, always, always, always, never };
+        bag.InstantiateMultipleLoot(new Vector3(-40f, -3f));
+        Assert.Equal(items + 4, start.childCount);
+    }
+
+    [Fact]
+    public void ShopRefusesWithoutCoinsAndSellsWithThem()
+    {
+        using Session game = Run();
+        Walk(game, "D", 3.43f);
+        Walk(game, "W", 0.29f);
+        ShopItem item = GameObject.Find("SpawnPoint2").transform.GetChild(0).GetComponent<ShopItem>();
+        Assert.Contains($"Price: {item.price} coins \n Press F to buy", game.Screen);
+
+        game.Type("key F");
+        Assert.Contains("[InteractionText] Not enough coins to buy this item", game.Screen);
+        game.Type("wait 2.1");
+        Assert.Null(GameObject.Find("InteractionPanel"));
+
+        Walk(game, "S", 0.57f);
+        Assert.Contains("[CoinText] 20", game.Screen);
+        Walk(game, "W", 0.57f);
+        game.Type("key F", "wait 0.1");
+        Assert.True(item == null);
+        Assert.Equal(20 - item.price, Player.GetComponent<PlayerController>().coins);
+        Assert.Single(Player.GetComponent<Inventory>().collectedItems);
+    }
+
+    [Fact]
+    public void ShopSellsThreeDifferentItemsAtFiveToNineteenCoinsAndEqualCoinsAreEnough()
+    {
+        using Session game = Run();
+        ShopItem[] items = Enumerable.Range(1, 3).Select(i => GameObject.Find("SpawnPoint" + i).transform.GetChild(0).GetComponent<ShopItem>()).ToArray();
+        Assert.All(items, item => Assert.InRange(item.price, 5, 19));
+        Assert.Equal(3, items.Select(item => item.lootPrefab).Distinct().Count());
+
+        Walk(game, "D", 3.43f);
+        Walk(game, "W", 0.29f);
+        PlayerController player = Player.GetComponent<PlayerController>();
+        player.coins = items[1].price - 1;
+        game.Type("key F", "wait 0.1");
+        Assert.False(items[1] == null);
+        player.coins = items[1].price;
+        game.Type("key F", "wait 0.1");
+        Assert.True(items[1] == null);
+        Assert.Equal(0, player.coins);
+    }
+
+    [Fact]
+    public void TheBossGivesSkillPointsAChestAndThePortal()
+    {
+        using Session game = Run();
+        Walk(game, "D", 4.3f);
+        Assert.Contains("Room 1: doors closed", game.Screen);
+        Shoot(game, "Boss1");
+        Assert.Contains("[SkillText] +1 skill point for Knight \n+1 skill point for Pistol", game.Screen);
+        Assert.Contains("Room 1: doors open", game.Screen);
+        Transform arena = GameObject.Find("1").transform;
+        Assert.NotNull(arena.Find("FinalChest(Clone)"));
+        Assert.Equal(new Vector3(0f, 3f, 0f), arena.Find("Portal(Clone)").position);
+        Assert.Null(GameObject.Find("Spawner0"));
+
+        game.Type("scene Menu", "wait 0.1", "click UpgradesButton", "wait 0.1");
+        Assert.Contains("[CharacterSkillPoints] Skill Points: 1", game.Screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("Pistol_SkillPoints"));
+    }
+
+    [Fact]
+    public void ThePortalShowsLoadingChangesTheMusicAndStartsTheNextLevel()
+    {
+        using Session game = Run();
+        Walk(game, "D", 4.3f);
+        Session.Find<BossHealth>("Boss1").TakeDamage(200f);
+        Walk(game, "D", 0.84f);
+        Walk(game, "W", 0.43f);
+        Assert.Contains("[InteractionText] Press F to enter the next level", game.Screen);
+
+        game.Type("key F");
+        Assert.Contains("[LoadingText] Loading...", game.Screen);
+        Assert.Contains("Music: Level2", game.Screen);
+        game.UntilShown("Scene 2", 7f);
+        game.Type("wait 0.1");
+        Assert.Equal(new Vector3(-36f, 0f, 0f), Player.transform.position);
+        Assert.Equal(GameObject.Find("Rooms").transform, Player.GetComponent<ChangeRooms>().Rooms);
+        Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
+        Assert.False(PlayerController.CurrentRoom.Cleared == false && Level.EnemyCount != 0);
+        Assert.Equal("Level2", MusicManager.Instance.musicSource.clip.name);
+        Assert.True(MusicManager.Instance.musicSource.isPlaying);
+        Assert.Contains("[BombText] 3", game.Screen);
+    }
+
+    [Fact]
+    public void TheCameraFollowsZoomsCentresAndFades()
+    {
+        using Session game = Run();
+        Walk(game, "D", 1f);
+        Transform camera = Camera.main.transform;
+        Assert.Equal(Player.transform.position.x, camera.position.x, 3);
+
+        CameraFollow follow = camera.GetComponent<CameraFollow>();
+        follow.SetFollowPlayer(false);
+        follow.CenterCamera(new Vector3(-20f, 1f, 0f));
+        Walk(game, "D", 0.3f);
+        Assert.Equal(new Vector3(-20f, 1f, -10f), camera.position);
+
+        PixelPerfectCameraOf(camera).assetsPPU = 32;
+        follow.SetCameraSize(5f, 10f);
+        game.Type("wait 0.2");
+        Assert.Equal(16, PixelPerfectCameraOf(camera).assetsPPU);
+        follow.SetDefaultCameraSize(32);
+        game.Type("wait 1.6");
+        Assert.Equal(32, PixelPerfectCameraOf(camera).assetsPPU);
+
+        CameraFade fade = Session.Find<CameraFade>("FadePanel");
+        fade.FadeIn();
+        game.Type("wait 0.6");
+        Assert.Equal(1f, fade.fadeCanvasGroup.alpha);
+        fade.FadeOut();
+        game.Type("wait 0.6");
+        Assert.Equal(0f, fade.fadeCanvasGroup.alpha);
+    }
+
+    private static UnityEngine.U2D.PixelPerfectCamera PixelPerfectCameraOf(Transform camera) => camera.GetComponent<UnityEngine.U2D.PixelPerfectCamera>();
+
+    [Fact]
+    public void BarsFollowTheirTargetsAndHitsFlash()
+    {
+        using Session game = Run();
+        EnemyHealth turret = Session.Find<EnemyHealth>("Turret");
+        turret.TakeDamage(20f);
+        SpriteRenderer renderer = turret.GetComponent<SpriteRenderer>();
+        Assert.Equal("damage", renderer.material.name);
+        game.Type("wait 0.2");
+        Assert.Equal("default", renderer.material.name);
+        Transform bar = turret.transform.Find("HealthBar");
+        Assert.Equal(0.75f, bar.GetComponent<Slider>().value);
+        Assert.Equal(turret.transform.position + new Vector3(0f, 0.8f, 0f), bar.position);
+
+        FloatingDefenseBar defense = Session.Find<FloatingDefenseBar>("DefenseBar");
+        defense.UpdateDefenseBar(30f, 60f);
+        game.Type("wait 0.1");
+        Assert.Equal(0.5f, defense.GetComponent<Slider>().value);
+        Assert.Equal(new Vector3(-36f, 1f, 0f), defense.transform.position);
+
+        Transform coin = GameObject.Find("Coin").transform;
+        float first = coin.position.y;
+        game.Type("wait 0.3");
+        Assert.NotEqual(first, coin.position.y);
+        Assert.InRange(coin.position.y, -2.1f, -1.9f);
+    }
+
+    /// <summary>Boss 2 retunes its spawners for attack 1 and gives them back their own setup after it.</summary>
+    [Fact]
+    public void TheBossTunesItsSpawnersForAnAttackAndRestoresThemAfter()
+    {
+        using Session game = new Session();
+        game.Type("scene 2", "wait 2.5");
+        BossBulletSpawner[] spawners = Enumerable.Range(0, 4).Select(i => Session.Find<BossBulletSpawner>("Spawner" + i)).ToArray();
+        GameObject bullet = spawners[0].GetBullet();
+        Assert.All(spawners, spawner => Assert.True(spawner.enabled));
+        Assert.Equal(BossBulletSpawner.SpawnerType.Straight, spawners[1].GetSpawnerType());
+        Assert.Equal(0.4f, spawners[1].GetFiringRate());
+        Assert.InRange(spawners[1].transform.right.y, 0.99f, 1.01f);
+        Assert.NotNull(Object.FindObjectOfType<BossBullet>());
+
+        game.Type("wait 2.8");
+        Assert.All(spawners, spawner => Assert.False(spawner.enabled));
+        Assert.Equal(BossBulletSpawner.SpawnerType.Spin, spawners[1].GetSpawnerType());
+        Assert.Equal(0.5f, spawners[1].GetFiringRate());
+        Assert.Equal(bullet, spawners[1].GetBullet());
+        Assert.Equal(1f, spawners[1].transform.right.x, 4);
+    }
+}
