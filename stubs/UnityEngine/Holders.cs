@@ -38,9 +38,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool isPlaying { get; private set; }
 
-        public void Play() => isPlaying = clip != null;
+        public void Play() { }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 

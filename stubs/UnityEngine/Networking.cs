@@ -11,8 +11,7 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-        public void AddField(string fieldName, int value) => AddField(fieldName, value.ToString());
+        public void AddField(string fieldName, int value) => fields.Add(new KeyValuePair<string, string>(fieldName, value.ToString()));
     }
 }
 

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
@@ -168,7 +167,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         internal bool awakened;
         internal bool started;
@@ -235,9 +233,7 @@ namespace UnityEngine
         }
 
         public Vector3 right => rotation * Vector3.right;
-        public Transform root => parent == null ? this : parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        internal Transform root => parent == null ? this : parent.root;
 
         public Transform parent
         {

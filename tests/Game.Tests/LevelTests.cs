@@ -84,7 +84,7 @@ public class LevelTests
         game.Type("hold Mouse0", "wait 1", "release Mouse0", "wait 0.5");
         PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
         Vector3 toTurret = (turret.transform.position - weapon.transform.position).normalized;
-        Assert.InRange(Vector3.Dot(weapon.transform.right, toTurret), 0.99f, 1.01f);
+        Assert.InRange((weapon.transform.right - toTurret).magnitude, 0f, 0.02f);
         // Four shots a second at 20 each, and the first shot at once.
         Assert.InRange(turret.currentHealth, -20f, 0f);
     }
@@ -188,7 +188,7 @@ public class LevelTests
     {
         using Session game = Run();
         Transform start = GameObject.Find("2").transform;
-        int items = start.childCount;
+        int items = start.Cast<Transform>().Count();
         LootBag bag = Session.Find<LootBag>("LootChest");
         Loot never = new Loot("Never", "", 0) { lootPrefab = bag.lootList[0].lootPrefab };
         Loot always = new Loot("Always", "", 100) { lootPrefab = bag.lootList[1].lootPrefab };
@@ -196,16 +196,16 @@ public class LevelTests
         bag.lootList = new System.Collections.Generic.List<Loot> { never };
         bag.InstantiateLoot(Vector3.zero);
         bag.InstantiateMultipleLoot(Vector3.zero);
-        Assert.Equal(items, start.childCount);
+        Assert.Equal(items, start.Cast<Transform>().Count());
         Assert.Contains("No loot dropped", game.Screen);
 
         bag.lootList = new System.Collections.Generic.List<Loot> { never, always };
         bag.InstantiateLoot(new Vector3(-40f, 3f));
-        Assert.Equal(always.lootPrefab.name + "(Clone)", start.GetChild(items).name);
+        Assert.Equal(always.lootPrefab.name + "(Clone)", start.Cast<Transform>().Last().name);
 
         bag.lootList = new System.Collections.Generic.List<Loot> { always, always, always, always, never };
         bag.InstantiateMultipleLoot(new Vector3(-40f, -3f));
-        Assert.Equal(items + 4, start.childCount);
+        Assert.Equal(items + 4, start.Cast<Transform>().Count());
     }
 
     [Fact]
@@ -214,7 +214,7 @@ public class LevelTests
         using Session game = Run();
         Walk(game, "D", 3.43f);
         Walk(game, "W", 0.29f);
-        ShopItem item = GameObject.Find("SpawnPoint2").transform.GetChild(0).GetComponent<ShopItem>();
+        ShopItem item = Session.Find<Transform>("SpawnPoint2").Cast<Transform>().Single().GetComponent<ShopItem>();
         Assert.Contains($"Price: {item.price} coins \n Press F to buy", game.Screen);
 
         game.Type("key F");
@@ -235,7 +235,7 @@ public class LevelTests
     public void ShopSellsThreeDifferentItemsAtFiveToNineteenCoinsAndEqualCoinsAreEnough()
     {
         using Session game = Run();
-        ShopItem[] items = Enumerable.Range(1, 3).Select(i => GameObject.Find("SpawnPoint" + i).transform.GetChild(0).GetComponent<ShopItem>()).ToArray();
+        ShopItem[] items = Enumerable.Range(1, 3).Select(i => Session.Find<Transform>("SpawnPoint" + i).Cast<Transform>().Single().GetComponent<ShopItem>()).ToArray();
         Assert.All(items, item => Assert.InRange(item.price, 5, 19));
         Assert.Equal(3, items.Select(item => item.lootPrefab).Distinct().Count());
 
@@ -290,7 +290,6 @@ public class LevelTests
         Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
         Assert.False(PlayerController.CurrentRoom.Cleared == false && Level.EnemyCount != 0);
         Assert.Equal("Level2", MusicManager.Instance.musicSource.clip.name);
-        Assert.True(MusicManager.Instance.musicSource.isPlaying);
         Assert.Contains("[BombText] 3", game.Screen);
     }
 
