@@ -67,6 +67,18 @@ public static class LevelScene
         Place(heal, start, -2f, 2f);
         Place(shield, start, -2f, -2f);
         Place(speed, start, 2f, 2f);
+        GameObject[] row =
+        {
+            damage, fireRate, maxHealth,
+            Powerup(new DashCooldownBuff { powerupName = "Dash cooldown", powerupDescription = "You dash again sooner" }),
+            Powerup(new DashDurationBuff { powerupName = "Dash duration", powerupDescription = "Your dash lasts longer" }),
+            Powerup(new BombDelayBuff { powerupName = "Bomb delay", powerupDescription = "Your bombs go off sooner" }),
+            Powerup(new BombRadiusBuff { powerupName = "Bomb radius", powerupDescription = "Your bombs reach further" }),
+            Powerup(new HealthBuff { powerupName = "Heal", powerupDescription = "Restores health" }),
+            Powerup(new ShieldBuff { powerupName = "Shield", powerupDescription = "Restores defense" }),
+            Powerup(new ShieldPowerup { powerupName = "Max defense", powerupDescription = "More defense" }),
+        };
+        for (int i = 0; i < row.Length; i++) Place(row[i], start, i - 5f, -3.5f);
 
         Transform fight = Room(rooms, "3", -24f);
         List<Loot> enemyLoot = new List<Loot>
@@ -166,7 +178,7 @@ public static class LevelScene
 
     private static GameObject Powerup(PowerupEffect effect)
     {
-        GameObject powerup = Pickup(effect.powerupName + "Powerup", 0.6f);
+        GameObject powerup = Pickup(effect.GetType().Name, 0.6f);
         Add<Powerup>(powerup, ("powerupEffect", effect), ("powerupSprite", Art(effect.powerupName)));
         return powerup;
     }

@@ -93,11 +93,14 @@ public class LevelTests
     public void EnemiesChaseAndShootAndDefenseTakesTheHitsFirst()
     {
         using Session game = Run();
-        Walk(game, "D", 1.1f);
         float slimeX = GameObject.Find("Slime").transform.position.x;
+        Walk(game, "D", 1.5f);
+        Walk(game, "S", 0.29f);
+        game.Until(() => Object.FindObjectOfType<GenericProjectile>() != null);
         PlayerHealth health = Player.GetComponent<PlayerHealth>();
-        game.Until(() => health.currentDefense < 50, 6f);
-        Assert.True(GameObject.Find("Slime").transform.position.x < slimeX - 2f);
+        game.Until(() => health.currentDefense <= 30, 6f);
+        Assert.True(GameObject.Find("Slime").transform.position.x < slimeX - 1f);
+        Assert.True(health.currentDefense <= 30);
         Assert.True(health.currentDefense < 50);
         Assert.Equal(100, health.currentHealth);
     }
@@ -157,13 +160,32 @@ public class LevelTests
         Assert.Equal((100, 20), (health.currentHealth, health.currentDefense));
 
         Walk(game, "D", 0.57f);
-        Assert.Null(GameObject.Find("SpeedPowerup"));
+        Assert.Null(GameObject.Find("SpeedBuff"));
         Assert.Equal(10.5f, Player.GetComponent<PlayerController>().speed, 3);
         Assert.Equal("Speed", Player.GetComponent<Inventory>().collectedItems.Single().name);
         Assert.Contains("[ItemNameText] Speed", game.Screen);
         Assert.Contains("[ItemDescriptionText] You move faster", game.Screen);
         game.Type("wait 2.1");
         Assert.Null(GameObject.Find("ItemPanel"));
+    }
+
+    [Fact]
+    public void EachPowerupAppliesItsEffectAndHealAndShieldStayOutOfTheInventory()
+    {
+        using Session game = Run();
+        Walk(game, "S", 0.5f);
+        Walk(game, "A", 0.75f);
+        Walk(game, "D", 1.45f);
+        string[] effects = { "DamageBuff", "FireRateBuff", "HealthPowerup", "DashCooldownBuff", "DashDurationBuff", "BombDelayBuff", "BombRadiusBuff", "HealthBuff", "ShieldBuff", "ShieldPowerup" };
+        Assert.All(effects, effect => Assert.Null(GameObject.Find(effect)));
+
+        PlayerController controller = Player.GetComponent<PlayerController>();
+        PlayerBomb bomb = controller.bombPrefab.GetComponent<PlayerBomb>();
+        PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
+        PlayerHealth health = Player.GetComponent<PlayerHealth>();
+        Assert.Equal(new[] { 0.75f, 0.39f, 1.6f, 3.45f, 23f, 0.2f }, new[] { controller.dashCooldown, controller.dashDuration, bomb.delay, bomb.explosionRadius, weapon.damage, weapon.fireRate }.Select(v => (float)System.Math.Round(v, 2)));
+        Assert.Equal((125, 125, 75, 75), (health.maxHealth, health.currentHealth, health.maxDefense, health.currentDefense));
+        Assert.Equal(8, Player.GetComponent<Inventory>().collectedItems.Count);
     }
 
     [Fact]
