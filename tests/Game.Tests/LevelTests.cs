@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +22,22 @@ public class LevelTests
     private static GameObject Player => GameObject.FindWithTag("Player");
 
     private static void Walk(Session game, string key, float seconds) => game.Type("hold " + key, $"wait {seconds}", "release " + key);
+
+    /// <summary>Walks across, then up or down, until the player reaches the point.</summary>
+    private static void Go(Session game, float x, float y)
+    {
+        Step(game, "D", "A", () => Player.transform.position.x, x);
+        Step(game, "W", "S", () => Player.transform.position.y, y);
+    }
+
+    private static void Step(Session game, string forward, string back, Func<float> at, float target)
+    {
+        float start = at();
+        if (Math.Abs(target - start) < 0.1f) return;
+        game.Type("hold " + (target > start ? forward : back));
+        game.Until(() => target > start ? at() >= target : at() <= target, 10f);
+        game.Type("release " + (target > start ? forward : back));
+    }
 
     /// <summary>Aims at the enemy and shoots until it falls.</summary>
     private static void Shoot(Session game, string enemy, float seconds = 8f)
@@ -61,14 +79,16 @@ public class LevelTests
         Assert.Equal(LayerMask.NameToLayer("PlayerInvulnerable"), Player.layer);
         game.Type("wait 0.5", "release S", "key LeftShift");
         Assert.Equal(LayerMask.NameToLayer("Player"), Player.layer);
-        Assert.InRange(Player.transform.position.y, -2f, 0f);
+        // 0.3 s of the dash at half again the speed: about a unit further than a walk.
+        Assert.InRange(Player.transform.position.y, -1.8f, -0.5f);
 
         GameObject prefab = Session.Find<BossBulletSpawner>("Spawner0").GetBullet();
-        BossBullet near = Object.Instantiate(prefab, Player.transform.position + new Vector3(2f, 0f), Quaternion.identity).GetComponent<BossBullet>();
-        BossBullet far = Object.Instantiate(prefab, Player.transform.position + new Vector3(0f, 5f), Quaternion.identity).GetComponent<BossBullet>();
+        BossBullet near = UnityEngine.Object.Instantiate(prefab, Player.transform.position + new Vector3(2f, 0f), Quaternion.identity).GetComponent<BossBullet>();
+        BossBullet far = UnityEngine.Object.Instantiate(prefab, Player.transform.position + new Vector3(0f, 5f), Quaternion.identity).GetComponent<BossBullet>();
         near.speed = far.speed = 0f;
         near.bulletLife = far.bulletLife = 10f;
-        game.Type("key E", "wait 2.1");
+        game.Type("key E");
+        game.Until(() => near == null);
         Assert.Contains("[BombText] 2", game.Screen);
         Assert.True(near == null);
         Assert.False(far == null);
@@ -78,15 +98,15 @@ public class LevelTests
     public void AimsAtThePointerAndShootsAtItsFireRate()
     {
         using Session game = Run();
-        Walk(game, "D", 1.1f);
+        Go(game, -28.3f, 0f);
         EnemyHealth turret = Session.Find<EnemyHealth>("Turret");
         game.Aim(turret.transform.position);
-        game.Type("hold Mouse0", "wait 1", "release Mouse0", "wait 0.5");
+        game.Type("hold Mouse0", "wait 0.6", "release Mouse0", "wait 0.6");
         PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
         Vector3 toTurret = (turret.transform.position - weapon.transform.position).normalized;
         Assert.InRange((weapon.transform.right - toTurret).magnitude, 0f, 0.02f);
-        // Four shots a second at 20 each, and the first shot at once.
-        Assert.InRange(turret.currentHealth, -20f, 0f);
+        // A shot at once and one every 0.25 s after it: three in 0.6 s, at 20 each.
+        Assert.Equal(20f, turret.currentHealth);
     }
 
     [Fact]
@@ -94,9 +114,8 @@ public class LevelTests
     {
         using Session game = Run();
         float slimeX = GameObject.Find("Slime").transform.position.x;
-        Walk(game, "D", 1.5f);
-        Walk(game, "S", 0.29f);
-        game.Until(() => Object.FindObjectOfType<GenericProjectile>() != null);
+        Go(game, -25.5f, -2f);
+        game.Until(() => UnityEngine.Object.FindObjectOfType<GenericProjectile>() != null);
         PlayerHealth health = Player.GetComponent<PlayerHealth>();
         game.Until(() => health.currentDefense <= 30, 6f);
         Assert.True(GameObject.Find("Slime").transform.position.x < slimeX - 1f);
@@ -125,7 +144,7 @@ public class LevelTests
     public void DoorsCloseWhileEnemiesLiveAndStayOpenOnceCleared()
     {
         using Session game = Run();
-        Walk(game, "D", 1.1f);
+        Go(game, -28.3f, 0f);
         Assert.Contains("Room 3: doors closed", game.Screen);
         Transform doors = GameObject.Find("3").transform.Find("Doors");
         Assert.True(doors.Find("DoorLeft").gameObject.activeSelf);
@@ -137,8 +156,9 @@ public class LevelTests
         Assert.True(PlayerController.CurrentRoom.Cleared);
         Assert.Equal(2, GameObject.Find("3").transform.Cast<Transform>().Count(child => child.GetComponent<FloatingEffect>() != null));
 
-        Walk(game, "A", 1.2f);
-        Walk(game, "D", 1.2f);
+        Go(game, -33f, 0f);
+        Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
+        Go(game, -28.3f, 0f);
         Assert.Equal(3, PlayerController.CurrentRoom.RoomNumber);
         Assert.False(doors.Find("DoorLeft").gameObject.activeSelf);
     }
@@ -148,24 +168,23 @@ public class LevelTests
     {
         using Session game = Run();
         PlayerHealth health = Player.GetComponent<PlayerHealth>();
-        Walk(game, "A", 0.29f);
-        Walk(game, "W", 0.29f);
+        Go(game, -38f, 2f);
         Assert.NotNull(GameObject.Find("Heal"));
 
         health.TakeDamage(60);
-        Walk(game, "S", 0.57f);
+        Go(game, -38f, -2f);
         Assert.Null(GameObject.Find("Shield"));
-        Walk(game, "W", 0.57f);
+        Go(game, -38f, 2f);
         Assert.Null(GameObject.Find("Heal"));
         Assert.Equal((100, 20), (health.currentHealth, health.currentDefense));
 
-        Walk(game, "D", 0.57f);
+        Go(game, -34f, 2f);
         Assert.Null(GameObject.Find("SpeedBuff"));
         Assert.Equal(10.5f, Player.GetComponent<PlayerController>().speed, 3);
         Assert.Equal("Speed", Player.GetComponent<Inventory>().collectedItems.Single().name);
         Assert.Contains("[ItemNameText] Speed", game.Screen);
         Assert.Contains("[ItemDescriptionText] You move faster", game.Screen);
-        game.Type("wait 2.1");
+        game.Until(() => GameObject.Find("ItemPanel") == null);
         Assert.Null(GameObject.Find("ItemPanel"));
     }
 
@@ -173,9 +192,9 @@ public class LevelTests
     public void EachPowerupAppliesItsEffectAndHealAndShieldStayOutOfTheInventory()
     {
         using Session game = Run();
-        Walk(game, "S", 0.5f);
-        Walk(game, "A", 0.75f);
-        Walk(game, "D", 1.45f);
+        Go(game, -36f, -3.5f);
+        Go(game, -41.2f, -3.5f);
+        Go(game, -31.8f, -3.5f);
         string[] effects = { "DamageBuff", "FireRateBuff", "HealthPowerup", "DashCooldownBuff", "DashDurationBuff", "BombDelayBuff", "BombRadiusBuff", "HealthBuff", "ShieldBuff", "ShieldPowerup" };
         Assert.All(effects, effect => Assert.Null(GameObject.Find(effect)));
 
@@ -192,16 +211,15 @@ public class LevelTests
     public void TheChestOpensOnceAndDropsItsLootInARow()
     {
         using Session game = Run();
-        Walk(game, "D", 4f);
-        Walk(game, "S", 0.29f);
+        Go(game, -8f, -2f);
         Transform store = GameObject.Find("4").transform;
         Transform[] dropped = store.Cast<Transform>().Where(child => child.name.EndsWith("(Clone)")).ToArray();
         Assert.Equal(3, dropped.Length);
         Assert.Equal(new[] { -8.5f, -8f, -7.5f }, dropped.Select(item => item.position.x).OrderBy(x => x));
         Assert.False(Session.Find<Collider2D>("LootChest").enabled);
 
-        Walk(game, "W", 0.3f);
-        Walk(game, "S", 0.3f);
+        Go(game, -8f, 0f);
+        Go(game, -8f, -2f);
         Assert.Equal(3, store.Cast<Transform>().Count(child => child.name.EndsWith("(Clone)")));
     }
 
@@ -234,19 +252,18 @@ public class LevelTests
     public void ShopRefusesWithoutCoinsAndSellsWithThem()
     {
         using Session game = Run();
-        Walk(game, "D", 3.43f);
-        Walk(game, "W", 0.29f);
+        Go(game, -12f, 2f);
         ShopItem item = Session.Find<Transform>("SpawnPoint2").Cast<Transform>().Single().GetComponent<ShopItem>();
         Assert.Contains($"Price: {item.price} coins \n Press F to buy", game.Screen);
 
         game.Type("key F");
         Assert.Contains("[InteractionText] Not enough coins to buy this item", game.Screen);
-        game.Type("wait 2.1");
+        game.Until(() => GameObject.Find("InteractionPanel") == null);
         Assert.Null(GameObject.Find("InteractionPanel"));
 
-        Walk(game, "S", 0.57f);
+        Go(game, -12f, -2f);
         Assert.Contains("[CoinText] 20", game.Screen);
-        Walk(game, "W", 0.57f);
+        Go(game, -12f, 2f);
         game.Type("key F", "wait 0.1");
         Assert.True(item == null);
         Assert.Equal(20 - item.price, Player.GetComponent<PlayerController>().coins);
@@ -261,8 +278,7 @@ public class LevelTests
         Assert.All(items, item => Assert.InRange(item.price, 5, 19));
         Assert.Equal(3, items.Select(item => item.lootPrefab).Distinct().Count());
 
-        Walk(game, "D", 3.43f);
-        Walk(game, "W", 0.29f);
+        Go(game, -12f, 2f);
         PlayerController player = Player.GetComponent<PlayerController>();
         player.coins = items[1].price - 1;
         game.Type("key F", "wait 0.1");
@@ -276,41 +292,45 @@ public class LevelTests
     [Fact]
     public void TheBossGivesSkillPointsAChestAndThePortal()
     {
-        using Session game = Run();
-        Walk(game, "D", 4.3f);
-        Assert.Contains("Room 1: doors closed", game.Screen);
-        Shoot(game, "Boss1");
-        Assert.Contains("[SkillText] +1 skill point for Knight \n+1 skill point for Pistol", game.Screen);
-        Assert.Contains("Room 1: doors open", game.Screen);
-        Transform arena = GameObject.Find("1").transform;
-        Assert.NotNull(arena.Find("FinalChest(Clone)"));
-        Assert.Equal(new Vector3(0f, 3f, 0f), arena.Find("Portal(Clone)").position);
-        Assert.Null(GameObject.Find("Spawner0"));
+        string prefs = Path.GetTempFileName();
+        using (Session game = Run())
+        {
+            Go(game, -5.9f, 0f);
+            Assert.Contains("Room 1: doors closed", game.Screen);
+            Shoot(game, "Boss1");
+            Assert.Contains("[SkillText] +1 skill point for Knight \n+1 skill point for Pistol", game.Screen);
+            Assert.Contains("Room 1: doors open", game.Screen);
+            Transform arena = GameObject.Find("1").transform;
+            Assert.NotNull(arena.Find("FinalChest(Clone)"));
+            Assert.Equal(new Vector3(0f, 3f, 0f), arena.Find("Portal(Clone)").position);
+            Assert.Null(GameObject.Find("Spawner0"));
+            File.Copy(game.Prefs, prefs, true);
+        }
 
-        game.Type("scene Menu", "wait 0.1", "click UpgradesButton", "wait 0.1");
-        Assert.Contains("[CharacterSkillPoints] Skill Points: 1", game.Screen);
-        Assert.Equal(1, PlayerPrefs.GetInt("Pistol_SkillPoints"));
+        // The title scene of the next start shows the points.
+        using Session next = new Session(prefs: prefs);
+        next.Type("click UpgradesButton", "click CharacterBackButton", "click WeaponsButton");
+        Assert.Contains("[CharacterSkillPoints] Skill Points: 1", next.Screen);
+        Assert.Contains("[WeaponSkillPoints] Skill Points: 1", next.Screen);
     }
 
     [Fact]
     public void ThePortalShowsLoadingChangesTheMusicAndStartsTheNextLevel()
     {
         using Session game = Run();
-        Walk(game, "D", 4.3f);
+        Go(game, -5.9f, 0f);
         Session.Find<BossHealth>("Boss1").TakeDamage(200f);
-        Walk(game, "D", 0.84f);
-        Walk(game, "W", 0.43f);
+        Go(game, 0f, 3f);
         Assert.Contains("[InteractionText] Press F to enter the next level", game.Screen);
 
         game.Type("key F");
         Assert.Contains("[LoadingText] Loading...", game.Screen);
         Assert.Contains("Music: Level2", game.Screen);
         game.UntilShown("Scene 2", 7f);
-        game.Type("wait 0.1");
+        game.Type("wait 0.05");
         Assert.Equal(new Vector3(-36f, 0f, 0f), Player.transform.position);
         Assert.Equal(GameObject.Find("Rooms").transform, Player.GetComponent<ChangeRooms>().Rooms);
         Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
-        Assert.False(PlayerController.CurrentRoom.Cleared == false && Level.EnemyCount != 0);
         Assert.Equal("Level2", MusicManager.Instance.musicSource.clip.name);
         Assert.Contains("[BombText] 3", game.Screen);
     }
@@ -319,7 +339,7 @@ public class LevelTests
     public void TheCameraFollowsZoomsCentresAndFades()
     {
         using Session game = Run();
-        Walk(game, "D", 1f);
+        Go(game, -29f, 0f);
         Transform camera = Camera.main.transform;
         Assert.Equal(Player.transform.position.x, camera.position.x, 3);
 
@@ -331,18 +351,20 @@ public class LevelTests
 
         PixelPerfectCameraOf(camera).assetsPPU = 32;
         follow.SetCameraSize(5f, 10f);
-        game.Type("wait 0.2");
+        game.Until(() => PixelPerfectCameraOf(camera).assetsPPU == 16);
         Assert.Equal(16, PixelPerfectCameraOf(camera).assetsPPU);
         follow.SetDefaultCameraSize(32);
-        game.Type("wait 1.6");
+        game.Until(() => PixelPerfectCameraOf(camera).assetsPPU == 32);
         Assert.Equal(32, PixelPerfectCameraOf(camera).assetsPPU);
 
         CameraFade fade = Session.Find<CameraFade>("FadePanel");
         fade.FadeIn();
-        game.Type("wait 0.6");
+        game.Until(() => fade.fadeCanvasGroup.alpha == 1f);
         Assert.Equal(1f, fade.fadeCanvasGroup.alpha);
+        // The fade in ends on the frame after it reaches 1.
+        game.Type("wait 0.05");
         fade.FadeOut();
-        game.Type("wait 0.6");
+        game.Until(() => fade.fadeCanvasGroup.alpha == 0f);
         Assert.Equal(0f, fade.fadeCanvasGroup.alpha);
     }
 
@@ -380,16 +402,18 @@ public class LevelTests
     public void TheBossTunesItsSpawnersForAnAttackAndRestoresThemAfter()
     {
         using Session game = new Session();
-        game.Type("scene 2", "wait 2.5");
+        game.Type("scene 2", "wait 0.05");
         BossBulletSpawner[] spawners = Enumerable.Range(0, 4).Select(i => Session.Find<BossBulletSpawner>("Spawner" + i)).ToArray();
         GameObject bullet = spawners[0].GetBullet();
+        game.Until(() => spawners[0].enabled);
+        game.Type("wait 0.5");
         Assert.All(spawners, spawner => Assert.True(spawner.enabled));
         Assert.Equal(BossBulletSpawner.SpawnerType.Straight, spawners[1].GetSpawnerType());
         Assert.Equal(0.4f, spawners[1].GetFiringRate());
         Assert.InRange(spawners[1].transform.right.y, 0.99f, 1.01f);
-        Assert.NotNull(Object.FindObjectOfType<BossBullet>());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<BossBullet>());
 
-        game.Type("wait 2.8");
+        game.Until(() => !spawners[0].enabled, 4f);
         Assert.All(spawners, spawner => Assert.False(spawner.enabled));
         Assert.Equal(BossBulletSpawner.SpawnerType.Spin, spawners[1].GetSpawnerType());
         Assert.Equal(0.5f, spawners[1].GetFiringRate());

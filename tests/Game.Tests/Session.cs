@@ -57,7 +57,7 @@ public sealed class Session : IDisposable
     /// <summary>Runs frames until the condition holds, for at most that many seconds.</summary>
     public void Until(Func<bool> condition, float seconds = 3f)
     {
-        for (float waited = 0f; !condition() && waited < seconds; waited += 0.1f) Engine.Run(0.1f);
+        for (float waited = 0f; !condition() && waited < seconds; waited += 1f / 60f) Engine.Run(1f / 60f);
     }
 
     /// <summary>Runs frames until the screen shows the text.</summary>
