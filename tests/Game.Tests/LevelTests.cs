@@ -113,15 +113,21 @@ public class LevelTests
     public void EnemiesChaseAndShootAndDefenseTakesTheHitsFirst()
     {
         using Session game = Run();
-        float slimeX = GameObject.Find("Slime").transform.position.x;
-        Go(game, -25.5f, -2f);
-        game.Until(() => UnityEngine.Object.FindObjectOfType<GenericProjectile>() != null);
+        // In the turret's range but off its lines of fire, so only the slime's homing bullets hit.
+        Go(game, -25.5f, 0f);
         PlayerHealth health = Player.GetComponent<PlayerHealth>();
-        game.Until(() => health.currentDefense <= 30, 6f);
-        Assert.True(GameObject.Find("Slime").transform.position.x < slimeX - 1f);
-        Assert.True(health.currentDefense <= 30);
-        Assert.True(health.currentDefense < 50);
-        Assert.Equal(100, health.currentHealth);
+        game.Until(() => health.currentDefense < 50, 6f);
+        Assert.Equal((100, 40), (health.currentHealth, health.currentDefense));
+        // The slime came from about 4.9 units away to its shooting range.
+        Assert.InRange(Vector3.Distance(GameObject.Find("Slime").transform.position, Player.transform.position), 3.5f, 4.1f);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<GenericProjectile>());
+
+        GameObject projectile = Session.Find<DetectAndShoot>("Turret").bullet;
+        GenericProjectile shot = UnityEngine.Object.Instantiate(projectile, Player.transform.position + new Vector3(1.5f, 0f), Quaternion.identity).GetComponent<GenericProjectile>();
+        shot.Direction = new Vector2(-1f, 0f);
+        int defense = health.currentDefense;
+        game.Until(() => shot == null);
+        Assert.True(health.currentDefense <= defense - 10);
     }
 
     [Fact]
@@ -268,6 +274,11 @@ public class LevelTests
         Assert.True(item == null);
         Assert.Equal(20 - item.price, Player.GetComponent<PlayerController>().coins);
         Assert.Single(Player.GetComponent<Inventory>().collectedItems);
+
+        Go(game, -10f, 2f);
+        Assert.NotNull(GameObject.Find("InteractionPanel"));
+        Go(game, -10f, 0f);
+        Assert.Null(GameObject.Find("InteractionPanel"));
     }
 
     [Fact]
@@ -297,6 +308,9 @@ public class LevelTests
         {
             Go(game, -5.9f, 0f);
             Assert.Contains("Room 1: doors closed", game.Screen);
+            BossBulletSpawner spawner = Session.Find<BossBulletSpawner>("Spawner0");
+            game.Until(() => spawner.enabled, 4f);
+            Assert.True(spawner.enabled);
             Shoot(game, "Boss1");
             Assert.Contains("[SkillText] +1 skill point for Knight \n+1 skill point for Pistol", game.Screen);
             Assert.Contains("Room 1: doors open", game.Screen);
@@ -397,12 +411,14 @@ public class LevelTests
         Assert.InRange(coin.position.y, -2.1f, -1.9f);
     }
 
-    /// <summary>Boss 2 retunes its spawners for attack 1 and gives them back their own setup after it.</summary>
-    [Fact]
-    public void TheBossTunesItsSpawnersForAnAttackAndRestoresThemAfter()
+    /// <summary>Bosses 2 and 3 retune their spawners for attack 1 and give them back their own setup after it.</summary>
+    [Theory]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void TheBossTunesItsSpawnersForAnAttackAndRestoresThemAfter(int level)
     {
         using Session game = new Session();
-        game.Type("scene 2", "wait 0.05");
+        game.Type("scene " + level, "wait 0.05");
         BossBulletSpawner[] spawners = Enumerable.Range(0, 4).Select(i => Session.Find<BossBulletSpawner>("Spawner" + i)).ToArray();
         GameObject bullet = spawners[0].GetBullet();
         game.Until(() => spawners[0].enabled);
