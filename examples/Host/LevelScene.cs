@@ -16,7 +16,7 @@ public static class LevelScene
 
     public static void Create(int level)
     {
-        GameObject cameraObject = Obj("Main Camera", null, -36f, 0f);
+        GameObject cameraObject = Obj("Main Camera");
         cameraObject.tag = "MainCamera";
         cameraObject.transform.position = new Vector3(-36f, 0f, -10f);
         Camera camera = Add<Camera>(cameraObject, ("orthographicSize", 6f));
@@ -132,7 +132,7 @@ public static class LevelScene
         GameObject portal = Prefab("Portal", "Pickups");
         portal.AddComponent<Portal>();
         Trigger<BoxCollider2D>(portal, 1f, 1f);
-        Boss(level, arena.Find("Enemies"), explosion, finalChest, portal);
+        Boss(level, arena.Find("Enemies"), finalChest, portal);
     }
 
     /// <summary>An instance of a prefab, placed in the scene.</summary>
@@ -227,7 +227,7 @@ public static class LevelScene
     /// Attack 1 fires all four, attack 2 spins the left and right ones, attack 3 fires fast
     /// bullets up and down.
     /// </summary>
-    private static void Boss(int level, Transform enemies, GameObject explosion, GameObject chest, GameObject portal)
+    private static void Boss(int level, Transform enemies, GameObject chest, GameObject portal)
     {
         GameObject boss = Body("Boss" + level, enemies, 2f, 0f, 1f, out FlashEffect flash);
         GameObject bullet = EnemyBullet("BossBullet");
