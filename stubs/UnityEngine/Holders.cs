@@ -13,11 +13,10 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
+    /// <summary>Nothing is drawn, so nothing reads the parameters it is given.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
-        public void SetFloat(string parameter, float value) => floats[parameter] = value;
+        public void SetFloat(string parameter, float value) { }
         public void SetTrigger(string parameter) { }
     }
 

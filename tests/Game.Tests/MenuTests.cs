@@ -15,6 +15,15 @@ public class MenuTests
         return game;
     }
 
+    /// <summary>Logged in, in the point shop, with the points loaded.</summary>
+    private static Session InPointShop()
+    {
+        Session game = LoggedIn();
+        game.Type("click PointShopButton");
+        LoadPoints(game);
+        return game;
+    }
+
     private static void LoadPoints(Session game)
     {
         int shown = game.Screen.Split("Points loaded successfully").Length;
@@ -92,9 +101,7 @@ public class MenuTests
     [Fact]
     public void LoadsThePlayersPointsIntoThePointShop()
     {
-        using Session game = LoggedIn();
-        game.Type("click PointShopButton");
-        LoadPoints(game);
+        using Session game = InPointShop();
         foreach (string shown in new[] { "Social = 3", "Physical = 4", "Affective = 2", "Cognitive = 5", "Linguistic = 1" })
         {
             Assert.Contains("] " + shown, game.Screen);
@@ -112,9 +119,7 @@ public class MenuTests
     [Fact]
     public void BuyingAnUpgradeSpendsOnTheServiceAndIsRefusedWithoutPoints()
     {
-        using Session game = LoggedIn();
-        game.Type("click PointShopButton");
-        LoadPoints(game);
+        using Session game = InPointShop();
         PlayerWeapon1 pistol = GameManager.Instance.weapons[0].playableWeapon.GetComponent<PlayerWeapon1>();
         float fireRate = pistol.fireRate;
 
@@ -134,9 +139,7 @@ public class MenuTests
     [Fact]
     public void EachUpgradeCostsOnePointOfItsAttribute()
     {
-        using Session game = LoggedIn();
-        game.Type("click PointShopButton");
-        LoadPoints(game);
+        using Session game = InPointShop();
         GameObject knight = GameManager.Instance.characters[0].playableCharacter;
         int bombs = knight.GetComponent<PlayerController>().bombs;
         int maxDefense = knight.GetComponent<PlayerHealth>().maxDefense;
