@@ -236,6 +236,11 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (!owner.gameObject.IsLive || !owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive or destroyed");
+                return null;
+            }
             Coroutine coroutine = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(coroutine);
             Step(coroutine);

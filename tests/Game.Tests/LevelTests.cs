@@ -64,6 +64,10 @@ public class LevelTests
             Assert.Contains(shown, game.Screen);
         }
         Assert.Equal("Rogue", Session.Find<Image>("PlayerImage").sprite.name);
+        Player.GetComponent<PlayerHealth>().TakeDamage(40);
+        game.Type("wait 0.05");
+        Assert.Contains("[HealthText] 70 / 80", game.Screen);
+        Assert.Contains("[DefenseText] 0 / 30", game.Screen);
         Assert.Equal(GameObject.Find("Rooms").transform, Player.GetComponent<ChangeRooms>().Rooms);
         Assert.Equal(2, PlayerController.CurrentRoom.RoomNumber);
     }
@@ -337,10 +341,12 @@ public class LevelTests
         Go(game, 0f, 3f);
         Assert.Contains("[InteractionText] Press F to enter the next level", game.Screen);
 
-        game.Type("key F");
+        game.Type("key F", "wait 1");
         Assert.Contains("[LoadingText] Loading...", game.Screen);
         Assert.Contains("Music: Level2", game.Screen);
-        game.UntilShown("Scene 2", 7f);
+        // The next level waits for the loader's delay.
+        Assert.DoesNotContain("Scene 2", game.Screen);
+        game.UntilShown("Scene 2", 6f);
         game.Type("wait 0.05");
         Assert.Equal(new Vector3(-36f, 0f, 0f), Player.transform.position);
         Assert.Equal(GameObject.Find("Rooms").transform, Player.GetComponent<ChangeRooms>().Rooms);
