@@ -200,12 +200,14 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Exception inner = e.InnerException ?? e;
-                string where = inner.StackTrace?.Split('\n')[0].Trim();
-                Debug.LogError($"{inner.GetType().Name}: {inner.Message} {where}");
+                LogException(e.InnerException ?? e);
                 return null;
             }
         }
+
+        /// <summary>A script's exception is printed with the line it came from, and the frame goes on.</summary>
+        private static void LogException(Exception e) =>
+            Debug.LogError($"{e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n')[0].Trim()}");
 
         /// <summary>Sends the message to every script on the object.</summary>
         internal static void SendToObject(GameObject go, string message, object argument)
@@ -236,7 +238,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (!owner.gameObject.IsLive || !owner.gameObject.activeInHierarchy)
+            if (!owner.gameObject.running)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive or destroyed");
                 return null;
@@ -270,7 +272,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError($"{e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n')[0].Trim()}");
+                LogException(e);
                 more = false;
             }
             coroutine.running = false;

@@ -196,7 +196,10 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        /// <summary>Runs the routine at once up to its first yield; it ends with this object.</summary>
+        /// <summary>
+        /// Runs the routine at once up to its first yield; it ends with this object. An inactive or
+        /// destroyed object starts none.
+        /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
