@@ -31,6 +31,9 @@ public class MenuTests
         game.Until(() => game.Screen.Split("Points loaded successfully").Length > shown);
     }
 
+    /// <summary>Runs frames until the service has answered that many purchases.</summary>
+    private static void Spent(Session game, int purchases) => game.Until(() => game.Screen.Split("Time Finish: ").Length > purchases);
+
     [Fact]
     public void LogsInWithEnterAndTellsAnEmptyFieldAndAWrongPassword()
     {
@@ -123,11 +126,12 @@ public class MenuTests
         PlayerWeapon1 pistol = GameManager.Instance.weapons[0].playableWeapon.GetComponent<PlayerWeapon1>();
         float fireRate = pistol.fireRate;
 
-        game.Type("click FireRateButton", "wait 0.3");
+        game.Type("click FireRateButton");
+        Spent(game, 1);
         Assert.Equal(fireRate * 0.9f, pistol.fireRate, 4);
         Assert.Contains("[LinguisticText] Linguistic = 0", game.Screen);
 
-        game.Type("click FireRateButton", "wait 0.3");
+        game.Type("click FireRateButton");
         Assert.Equal(fireRate * 0.9f, pistol.fireRate, 4);
         Assert.Contains("[StatusMessage] Not enough points to buy this upgrade", game.Screen);
 
@@ -145,8 +149,9 @@ public class MenuTests
         int maxDefense = knight.GetComponent<PlayerHealth>().maxDefense;
 
         game.Type("click DashCooldownButton", "click SpeedButton", "click BombsButton", "click DashDurationButton",
-            "click WeaponDamageButton", "click BombRadiusButton", "click MaxHealthButton", "click MaxDefenseButton", "wait 0.3");
-        game.Type("click MaxDefenseButton", "wait 0.3");
+            "click WeaponDamageButton", "click BombRadiusButton", "click MaxHealthButton", "click MaxDefenseButton");
+        Spent(game, 8);
+        game.Type("click MaxDefenseButton");
         Assert.Contains("[StatusMessage] Not enough points to buy this upgrade", game.Screen);
         Assert.Equal(bombs + 1, knight.GetComponent<PlayerController>().bombs);
         Assert.Equal(maxDefense + 15, knight.GetComponent<PlayerHealth>().maxDefense);
