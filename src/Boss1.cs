@@ -96,8 +96,16 @@ public class Boss1 : MonoBehaviour
         // Activar los spawners del ataque 1
         ActivateSpawners(spawnersAttack1, true);
 
+        BossBulletSpawner.SpawnerType[] originalTypes = new BossBulletSpawner.SpawnerType[spawnersAttack1.Length];
+        float[] originalRates = new float[spawnersAttack1.Length];
+        GameObject[] originalBullets = new GameObject[spawnersAttack1.Length];
+
+        SetSpawnerValues(spawnersAttack1, newSpawnerTypes1, newRates1, newBullets1, newAngles1, originalTypes, originalRates, originalBullets);
+
         // Esperar el tiempo de duración del ataque 1
         yield return new WaitForSeconds(durationOfAttack1);
+
+        RestoreSpawnerValues(spawnersAttack1, originalTypes, originalRates, originalBullets);
 
         // Desactivar los spawners del ataque 1
         ActivateSpawners(spawnersAttack1, false);
@@ -151,9 +159,8 @@ public class Boss1 : MonoBehaviour
 
             // Actualizar los valores del BlendTree
             animator.SetFloat("Horizontal", 0f); // No hay movimiento horizontal
-            // The signed offset drives the blend tree, so it also flips sign as the boss crosses
-            // the start height.
-            animator.SetFloat("Vertical", yOffset); // Movimiento vertical
+            // The sine's slope drives the blend tree, so it is positive while the boss moves up.
+            animator.SetFloat("Vertical", Mathf.Cos(elapsedTime * moveSpeed)); // Movimiento vertical
             animator.SetFloat("Speed", moveSpeed); // Velocidad de movimiento
 
             yield return null;
@@ -232,7 +239,7 @@ public class Boss1 : MonoBehaviour
             );
 
             // Actualizar los valores del BlendTree
-            animator.SetFloat("Horizontal", xOffset); // Movimiento horizontal
+            animator.SetFloat("Horizontal", Mathf.Cos(elapsedTime * moveSpeed)); // Movimiento horizontal
             animator.SetFloat("Vertical", 0f); // No hay movimiento vertical
             animator.SetFloat("Speed", moveSpeed); // Velocidad de movimiento
 

@@ -154,8 +154,8 @@ public class Boss3 : MonoBehaviour
             {
                 transform.position = Vector3.MoveTowards(transform.position, initialPosition, moveSpeed * Time.deltaTime);
 
-                animator.SetFloat("Horizontal", corners[i].x - transform.position.x);
-                animator.SetFloat("Vertical", corners[i].y - transform.position.y);
+                animator.SetFloat("Horizontal", initialPosition.x - transform.position.x);
+                animator.SetFloat("Vertical", initialPosition.y - transform.position.y);
                 animator.SetFloat("Speed", moveSpeed);
 
                 yield return null;
@@ -230,8 +230,8 @@ public class Boss3 : MonoBehaviour
             {
                 transform.position = Vector3.MoveTowards(transform.position, initialPosition, moveSpeed * Time.deltaTime);
 
-                animator.SetFloat("Horizontal", corners[i].x - transform.position.x);
-                animator.SetFloat("Vertical", corners[i].y - transform.position.y);
+                animator.SetFloat("Horizontal", initialPosition.x - transform.position.x);
+                animator.SetFloat("Vertical", initialPosition.y - transform.position.y);
                 animator.SetFloat("Speed", moveSpeed);
 
                 yield return null;

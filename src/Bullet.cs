@@ -10,7 +10,7 @@ public class Bullet : MonoBehaviour
     private void Start()
     {
         rigidbody = GetComponent<Rigidbody2D>();
-        Physics.IgnoreLayerCollision(7, 9);
+        Physics2D.IgnoreLayerCollision(7, 9);
     }
 
     /// <summary>

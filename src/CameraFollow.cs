@@ -83,7 +83,7 @@ public class CameraFollow : MonoBehaviour
         while (elapsed < duration)
         {
             elapsed += Time.deltaTime;
-            Camera.main.orthographicSize = Mathf.RoundToInt(Mathf.Lerp(startPPU, targetPPU, elapsed / duration));
+            pixelPerfectCamera.assetsPPU = Mathf.RoundToInt(Mathf.Lerp(startPPU, targetPPU, elapsed / duration));
             yield return null;
         }
 

@@ -37,8 +37,8 @@ public class FollowPlayer : MonoBehaviour
         {
             transform.position = Vector2.MoveTowards(transform.position, playerT.position, speed * Time.deltaTime);
 
-            animator.SetFloat("Horizontal", playerT.position.x);
-            animator.SetFloat("Vertical", playerT.position.y);
+            animator.SetFloat("Horizontal", playerT.position.x - transform.position.x);
+            animator.SetFloat("Vertical", playerT.position.y - transform.position.y);
             animator.SetFloat("Speed", speed);
         }
         else if (distanceFromPlayer <= shootingRange && nextFireTime < Time.time)

@@ -25,7 +25,7 @@ public class GenericProjectile : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").transform;
         rb = GetComponent<Rigidbody2D>();
 
-        Physics.IgnoreLayerCollision(6, 7);
+        Physics2D.IgnoreLayerCollision(6, 7);
 
         LaunchProjectile(); // Lanzar inmediatamente al iniciar
     }

@@ -18,8 +18,8 @@ public class HomingBullet : MonoBehaviour
         // A Player-tagged object must exist when the bullet starts.
         player = GameObject.FindGameObjectWithTag("Player").transform;
 
-        Physics.IgnoreLayerCollision(6, 7);
-        Physics.IgnoreLayerCollision(7, 7);
+        Physics2D.IgnoreLayerCollision(6, 7);
+        Physics2D.IgnoreLayerCollision(7, 7);
     }
 
     private void Update()

@@ -150,7 +150,7 @@ public class PlayerController : MonoBehaviour
     public void increaseSpeed(float buff)
     {
         activeSpeed *= buff;
-        speed = activeSpeed;
+        speed *= buff;
         SoundManager.instance.PlaySingle(powerupSfx);
         Debug.Log("Speed increased to: " + activeSpeed);
     }

@@ -29,7 +29,7 @@ public class StartPlayer : MonoBehaviour
         PlayerController controller = player.GetComponent<PlayerController>();
         if (controller != null)
         {
-            PlayerController.playerTransform = transform;
+            PlayerController.playerTransform = player.transform;
         }
     }
 

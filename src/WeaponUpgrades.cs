@@ -23,7 +23,7 @@ public class WeaponUpgrades : MonoBehaviour
     private const int maxUpgrades = 10;
 
     public float GetCurrentDamage() => baseDamage + (baseDamage * upgradePercentage * damageUpgrades);
-    public float GetCurrentFireRate() => baseFireRate - (baseFireRate * upgradePercentage * fireRateUpgrades);
+    public float GetCurrentFireRate() => baseFireRate / (1 + (fireRateUpgrades * upgradePercentage));
     public float GetCurrentBulletSpeed() => baseBulletSpeed + (baseBulletSpeed * upgradePercentage * bulletSpeedUpgrades);
 
     void Awake()

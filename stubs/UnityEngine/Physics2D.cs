@@ -64,20 +64,12 @@ namespace UnityEngine
         }
     }
 
-    public static class Physics
-    {
-        /// <summary>The 3D setting: it changes nothing for 2D colliders.</summary>
-        public static void IgnoreLayerCollision(int layer1, int layer2)
-        {
-        }
-    }
-
     public static class Physics2D
     {
         private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>The layer collision matrix, which the host sets as the project settings do.</summary>
+        /// <summary>The layer collision matrix: the host sets it as the project settings do, and scripts change it.</summary>
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
             var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));

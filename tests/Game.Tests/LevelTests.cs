@@ -59,6 +59,7 @@ public class LevelTests
         Assert.Equal("Rogue", Player.GetComponent<PlayerController>().name);
         Assert.Equal("Shotgun", Player.GetComponentInChildren<PlayerWeapon1>().name);
         Assert.Equal(new Vector3(-36f, 0f, 0f), Player.transform.position);
+        Assert.Same(Player.transform, PlayerController.playerTransform);
         foreach (string shown in new[] { "[CoinText] 0", "[BombText] 3", "[HealthText] 80 / 80", "[DefenseText] 30 / 30" })
         {
             Assert.Contains(shown, game.Screen);
@@ -104,9 +105,15 @@ public class LevelTests
         using Session game = Run();
         Go(game, -28.3f, 0f);
         EnemyHealth turret = Session.Find<EnemyHealth>("Turret");
+        PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
+        // Player bullets pass enemy bullets, even where the project's matrix lets them meet.
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("EnemyBullets"), LayerMask.NameToLayer("PlayerBullets"), false);
+        GameObject prefab = Session.Find<BossBulletSpawner>("Spawner0").GetBullet();
+        BossBullet between = UnityEngine.Object.Instantiate(prefab, (weapon.transform.position + turret.transform.position) / 2f, Quaternion.identity).GetComponent<BossBullet>();
+        between.speed = 0f;
+        between.bulletLife = 10f;
         game.Aim(turret.transform.position);
         game.Type("hold Mouse0", "wait 0.6", "release Mouse0", "wait 0.6");
-        PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
         Vector3 toTurret = (turret.transform.position - weapon.transform.position).normalized;
         Assert.InRange((weapon.transform.right - toTurret).magnitude, 0f, 0.02f);
         // A shot at once and one every 0.25 s after it: three in 0.6 s, at 20 each.
@@ -126,9 +133,13 @@ public class LevelTests
         Assert.InRange(Vector3.Distance(GameObject.Find("Slime").transform.position, Player.transform.position), 3.5f, 4.1f);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<GenericProjectile>());
 
+        // A shot fired from beside the slime passes it, even where the project's matrix lets them meet.
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy"), LayerMask.NameToLayer("EnemyBullets"), false);
+        Transform slime = GameObject.Find("Slime").transform;
+        Vector3 toPlayer = (Player.transform.position - slime.position).normalized;
         GameObject projectile = Session.Find<DetectAndShoot>("Turret").bullet;
-        GenericProjectile shot = UnityEngine.Object.Instantiate(projectile, Player.transform.position + new Vector3(1.5f, 0f), Quaternion.identity).GetComponent<GenericProjectile>();
-        shot.Direction = new Vector2(-1f, 0f);
+        GenericProjectile shot = UnityEngine.Object.Instantiate(projectile, slime.position + toPlayer * 0.6f, Quaternion.identity).GetComponent<GenericProjectile>();
+        shot.Direction = toPlayer;
         int defense = health.currentDefense;
         game.Until(() => shot == null);
         Assert.True(health.currentDefense <= defense - 10);
@@ -188,7 +199,9 @@ public class LevelTests
         Assert.Null(GameObject.Find("Heal"));
         Assert.Equal((100, 20), (health.currentHealth, health.currentDefense));
 
-        Go(game, -34f, 2f);
+        // Dashes through the speed buff: the buff outlasts the dash, the dash's boost doesn't.
+        Go(game, -36f, 2f);
+        game.Type("hold D", "key LeftShift", "wait 0.5", "release D");
         Assert.Null(GameObject.Find("SpeedBuff"));
         Assert.Equal(10.5f, Player.GetComponent<PlayerController>().speed, 3);
         Assert.Equal("Speed", Player.GetComponent<Inventory>().collectedItems.Single().name);
@@ -374,6 +387,8 @@ public class LevelTests
         game.Until(() => PixelPerfectCameraOf(camera).assetsPPU == 16);
         Assert.Equal(16, PixelPerfectCameraOf(camera).assetsPPU);
         follow.SetDefaultCameraSize(32);
+        game.Type("wait 0.75");
+        Assert.InRange(PixelPerfectCameraOf(camera).assetsPPU, 18, 30);
         game.Until(() => PixelPerfectCameraOf(camera).assetsPPU == 32);
         Assert.Equal(32, PixelPerfectCameraOf(camera).assetsPPU);
 
