@@ -61,8 +61,8 @@ public class CameraFollow : MonoBehaviour
     }
 
     /// <summary>
-    /// The target value is rounded to an int and stored as assetsPPU when the 1.5-second transition
-    /// ends.
+    /// Steps assetsPPU to the target over 1.5 seconds, in whole values, and stores the target
+    /// rounded to an int when the transition ends.
     /// </summary>
     public void SetDefaultCameraSize(int target)
     {

@@ -51,6 +51,15 @@ public class LevelTests
         game.Type("release Mouse0");
     }
 
+    /// <summary>An enemy bullet that stays where it is put.</summary>
+    private static BossBullet StillBullet(Vector3 at)
+    {
+        BossBullet bullet = UnityEngine.Object.Instantiate(Session.Find<BossBulletSpawner>("Spawner0").GetBullet(), at, Quaternion.identity).GetComponent<BossBullet>();
+        bullet.speed = 0f;
+        bullet.bulletLife = 10f;
+        return bullet;
+    }
+
     [Fact]
     public void StartsTheChosenCharacterWithTheChosenWeaponAndTheHud()
     {
@@ -87,11 +96,8 @@ public class LevelTests
         // 0.3 s of the dash at half again the speed: about a unit further than a walk.
         Assert.InRange(Player.transform.position.y, -1.8f, -0.5f);
 
-        GameObject prefab = Session.Find<BossBulletSpawner>("Spawner0").GetBullet();
-        BossBullet near = UnityEngine.Object.Instantiate(prefab, Player.transform.position + new Vector3(2f, 0f), Quaternion.identity).GetComponent<BossBullet>();
-        BossBullet far = UnityEngine.Object.Instantiate(prefab, Player.transform.position + new Vector3(0f, 5f), Quaternion.identity).GetComponent<BossBullet>();
-        near.speed = far.speed = 0f;
-        near.bulletLife = far.bulletLife = 10f;
+        BossBullet near = StillBullet(Player.transform.position + new Vector3(2f, 0f));
+        BossBullet far = StillBullet(Player.transform.position + new Vector3(0f, 5f));
         game.Type("key E");
         game.Until(() => near == null);
         Assert.Contains("[BombText] 2", game.Screen);
@@ -108,10 +114,7 @@ public class LevelTests
         PlayerWeapon1 weapon = Player.GetComponentInChildren<PlayerWeapon1>();
         // Player bullets pass enemy bullets, even where the project's matrix lets them meet.
         Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("EnemyBullets"), LayerMask.NameToLayer("PlayerBullets"), false);
-        GameObject prefab = Session.Find<BossBulletSpawner>("Spawner0").GetBullet();
-        BossBullet between = UnityEngine.Object.Instantiate(prefab, (weapon.transform.position + turret.transform.position) / 2f, Quaternion.identity).GetComponent<BossBullet>();
-        between.speed = 0f;
-        between.bulletLife = 10f;
+        StillBullet((weapon.transform.position + turret.transform.position) / 2f);
         game.Aim(turret.transform.position);
         game.Type("hold Mouse0", "wait 0.6", "release Mouse0", "wait 0.6");
         Vector3 toTurret = (turret.transform.position - weapon.transform.position).normalized;
