@@ -71,7 +71,7 @@ public class CameraFollow : MonoBehaviour
 
     public void SetCameraSize(float start, float target)
     {
-        StartCoroutine(ChangeCameraSizeCoroutine2(start, target, 0.1f));
+        StartCoroutine(ScaleCameraSizeCoroutine(start, target, 0.1f));
     }
 
     private IEnumerator ChangeCameraSizeCoroutine(float target, float duration)
@@ -95,10 +95,10 @@ public class CameraFollow : MonoBehaviour
     /// Scales assetsPPU by start/target, so a bigger target size gives fewer pixels per unit and
     /// more visible world. Example: PPU 32, start 5, target 10 gives 32 * 5 / 10 = 16.
     /// </summary>
-    private IEnumerator ChangeCameraSizeCoroutine2(float startsize, float targetSize, float duration)
+    private IEnumerator ScaleCameraSizeCoroutine(float startSize, float targetSize, float duration)
     {
         float startPPU = pixelPerfectCamera.assetsPPU;
-        float targetPPU = startPPU * (startsize / targetSize);
+        float targetPPU = startPPU * (startSize / targetSize);
         Debug.Log($"Start PPU: {startPPU}, Target PPU: {targetPPU}");
         float elapsed = 0f;
 
