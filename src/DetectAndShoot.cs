@@ -25,7 +25,7 @@ public class DetectAndShoot : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(FindPlayerAndSubscribe());
+        StartCoroutine(FindPlayer());
         animator = GetComponent<Animator>();
     }
 
@@ -73,7 +73,7 @@ public class DetectAndShoot : MonoBehaviour
     /// <summary>
     /// Polls every frame until a Player-tagged object exists. Update does nothing until then.
     /// </summary>
-    private IEnumerator FindPlayerAndSubscribe()
+    private IEnumerator FindPlayer()
     {
         while (playerT == null)
         {

@@ -22,7 +22,7 @@ public class FollowPlayer : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(FindPlayerAndSubscribe());
+        StartCoroutine(FindPlayer());
         animator = GetComponent<Animator>();
     }
 
@@ -44,7 +44,7 @@ public class FollowPlayer : MonoBehaviour
         else if (distanceFromPlayer <= shootingRange && nextFireTime < Time.time)
         {
             // No direction or rotation is given, so the bullet prefab must move itself.
-            GameObject newBullet = Instantiate(bullet, bulletParent.transform.position, Quaternion.identity);
+            Instantiate(bullet, bulletParent.position, Quaternion.identity);
             
             // Shots are at least fireRate seconds apart. The first shot comes immediately since
             // nextFireTime starts at 0.
@@ -55,7 +55,7 @@ public class FollowPlayer : MonoBehaviour
 
     }
 
-    private IEnumerator FindPlayerAndSubscribe()
+    private IEnumerator FindPlayer()
     {
         while (playerT == null)
         {
