@@ -72,19 +72,19 @@ public class PlayerSpawn : MonoBehaviour
         DefenseUI defenseUI = FindObjectOfType<DefenseUI>();
         if (defenseUI != null)
         {
-            PlayerHealth playerDefense = player.GetComponent<PlayerHealth>();
-            if (playerDefense != null)
+            PlayerHealth playerHealth = player.GetComponent<PlayerHealth>();
+            if (playerHealth != null)
             {
-                defenseUI.SetPlayer(playerDefense);
+                defenseUI.SetPlayer(playerHealth);
             }
         }
 
-        PlayerImage playerSprite = FindObjectOfType<PlayerImage>();
-        if (playerSprite != null)
+        PlayerImage playerImage = FindObjectOfType<PlayerImage>();
+        if (playerImage != null)
         {
             // Shows whatever sprite the player's renderer holds at spawn time.
             Sprite sprite = player.GetComponent<SpriteRenderer>().sprite;
-            playerSprite.SetPlayer(sprite);
+            playerImage.SetPlayer(sprite);
         }
     }
 
@@ -119,10 +119,10 @@ public class PlayerSpawn : MonoBehaviour
 
     void resetBombs(GameObject player)
     {
-        PlayerController bombs = player.GetComponent<PlayerController>();
-        if(bombs!= null){
+        PlayerController playerController = player.GetComponent<PlayerController>();
+        if(playerController!= null){
             // Every level start resets the count to 3, whatever was left or collected before.
-            bombs.bombs = 3;
+            playerController.bombs = 3;
         }
     }
 }

@@ -46,8 +46,8 @@ public class StartPlayer : MonoBehaviour
             // rest of this Start.
             Destroy(playerWeapon.gameObject);
         }
-        GameObject weaponprefab = GameManager.Instance.weapons[index].playableWeapon;
-        GameObject newWeapon = Instantiate(weaponprefab, player.transform);
+        GameObject weaponPrefab = GameManager.Instance.weapons[index].playableWeapon;
+        GameObject newWeapon = Instantiate(weaponPrefab, player.transform);
         newWeapon.transform.localPosition = new Vector3(0f, -0.2f, 0f);
         PlayerWeapon1 weapon = newWeapon.GetComponent<PlayerWeapon1>();
         if (weapon != null)
@@ -74,13 +74,13 @@ public class StartPlayer : MonoBehaviour
 
         if (controller != null)
         {
-            GameObject playerBomb = controller.bombPrefab;
-            PlayerBomb playerBombObject = playerBomb.GetComponent<PlayerBomb>();
+            GameObject bombPrefab = controller.bombPrefab;
+            PlayerBomb playerBomb = bombPrefab.GetComponent<PlayerBomb>();
             controller.bombs = PlayerPrefs.GetInt(playerName + "_bombs", controller.bombs);
             controller.speed = PlayerPrefs.GetFloat(playerName + "_speed", controller.speed);
             controller.dashDuration = PlayerPrefs.GetFloat(playerName + "_dashDuration", controller.dashDuration);
             controller.dashCooldown = PlayerPrefs.GetFloat(playerName + "_dashCooldown", controller.dashCooldown);
-            playerBombObject.explosionRadius = PlayerPrefs.GetFloat(playerName + "_explosionradius", playerBombObject.explosionRadius);
+            playerBomb.explosionRadius = PlayerPrefs.GetFloat(playerName + "_explosionradius", playerBomb.explosionRadius);
         }
 
         if (playerHealth != null)
