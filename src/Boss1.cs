@@ -127,7 +127,7 @@ public class Boss1 : MonoBehaviour
         float[] originalRates = new float[spawnersAttack2.Length];
         GameObject[] originalBullets = new GameObject[spawnersAttack2.Length];
 
-        // newTypes2, newRates2, newBullets2 and newAngles2 need at least as many entries as
+        // newSpawnerTypes2, newRates2, newBullets2 and newAngles2 need at least as many entries as
         // spawnersAttack2, or indexing throws.
         SetSpawnerValues(
             spawnersAttack2, 

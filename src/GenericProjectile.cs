@@ -49,8 +49,7 @@ public class GenericProjectile : MonoBehaviour
 
     private IEnumerator DestroyProjectile()
     {
-        float destroyTime = bulletLife;
-        yield return new WaitForSeconds(destroyTime);
+        yield return new WaitForSeconds(bulletLife);
         Destroy(gameObject);
     }
 

@@ -53,13 +53,13 @@ public class LoadBGInfo : MonoBehaviour
         if (requestAllAttributes.result == UnityWebRequest.Result.Success)
         {
             Debug.Log(requestAllAttributes.downloadHandler.text);
-            string[] aux4 = requestAllAttributes.downloadHandler.text.Split('[');
-            Debug.Log("aux4: "+aux4[1]);
-            string[] aux5 = aux4[1].Split(']');
+            string[] firstsplit = requestAllAttributes.downloadHandler.text.Split('[');
+            Debug.Log("aux4: "+firstsplit[1]);
+            string[] secondsplit = firstsplit[1].Split(']');
             
-            string[] aux6 = aux5[0].Split('}');
-            Debug.Log("aux6: "+ aux6[0]);
-            string[] correctJSON = regenJSON(aux6);
+            string[] thirdsplit = secondsplit[0].Split('}');
+            Debug.Log("aux6: "+ thirdsplit[0]);
+            string[] correctJSON = regenJSON(thirdsplit);
 
             Debug.Log(correctJSON[0]);
             Debug.Log(correctJSON[4]);

@@ -31,8 +31,7 @@ public class LootBag : MonoBehaviour
         if (droppedItemsList.Count > 0)
         {
             // Of the items that passed, exactly one is chosen uniformly.
-            Loot droppedItem = droppedItemsList[Random.Range(0, droppedItemsList.Count)];
-            return droppedItem;
+            return droppedItemsList[Random.Range(0, droppedItemsList.Count)];
         }
 
         Debug.Log("No loot dropped");
